@@ -51,7 +51,7 @@ public class Distraction : MonoBehaviour {
             for (float t = 0; t <= 7; t += Time.deltaTime * speed) {
                 // t/7 is the fraction along the curve. At t = 3.5 the weights are 0.25, 0.5 and
                 // 0.25.
-                BobPos = Mathf.Pow(1 - t / 7, 2f) * cp[0].position + 2f * (1 - t / 7) * t * cp[1].position + Mathf.Pow(t / 7, 2) * cp[2].position;
+                BobPos = Mathf.Pow(1 - t / 7, 2f) * cp[0].position + 2f * (1 - t / 7) * (t / 7) * cp[1].position + Mathf.Pow(t / 7, 2) * cp[2].position;
                 if (t / 7 >= 0.2f && !isLooking)
                 {
                     isLooking = true;
@@ -65,7 +65,7 @@ public class Distraction : MonoBehaviour {
             BobHead.GetComponent<SpriteRenderer>().flipX = false;
             // Walks the same curve backwards, from cp[2] to cp[0].
             for (float t = 7; t >= 0; t -= Time.deltaTime * speed) {
-                BobPos = Mathf.Pow(1 - t / 7, 2f) * cp[0].position + 2f * (1 - t / 7) * t * cp[1].position + Mathf.Pow(t / 7, 2) * cp[2].position;
+                BobPos = Mathf.Pow(1 - t / 7, 2f) * cp[0].position + 2f * (1 - t / 7) * (t / 7) * cp[1].position + Mathf.Pow(t / 7, 2) * cp[2].position;
                 // 0.8 here is 20% into this walk, the same point in the route as 0.2 going
                 // forward.
                 if (t / 7 <= 0.8f && !isLooking)
