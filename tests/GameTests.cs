@@ -107,12 +107,14 @@ public class GameTests : Launch
     {
         Start();
         Do("tap PlayButton");
-        for (int i = 0; i < 1000 && Score != "60"; i++)
+        // Ten catches are more than the nine shapes can give without flying again.
+        int catches = 0;
+        for (int i = 0; i < 1000 && catches < 10; i++)
         {
             Steer(true);
-            Do("wait 0.05");
+            catches += Do("wait 0.05").Split('\n').Count(line => line.StartsWith("particles: ") && line.EndsWith("Holder"));
         }
-        Assert.Equal("60", Score);
+        Assert.Equal("100", Score);
         Assert.True(Game.playable && Game.round >= 2);
     }
 
@@ -158,7 +160,9 @@ public class GameTests : Launch
         Do("back", "wait 0.05");
         Assert.NotEqual(at, Places);
 
-        Do("background", "foreground");
+        Do("background");
+        Assert.False(Game.isPaused);
+        Do("foreground");
         at = Places;
         Do("wait 1");
         Assert.True(Game.isPaused && Shows("PauseText"));
