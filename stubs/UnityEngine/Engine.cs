@@ -69,7 +69,7 @@ namespace UnityEngine
             }
             foreach (var r in routines.ToArray())
             {
-                if (r.frame < frame && Now >= r.until && routines.Contains(r))
+                if (r.frame < frame && Now >= r.until)
                     Step(r);
             }
             Physics2D.Step();
