@@ -10,6 +10,7 @@ public class GameTests : Launch
     public void LoaderLoadsGameAfterAFifthOfASecondAndFailsWithoutIt()
     {
         Start(wait: "wait 0.2");
+        Assert.DoesNotContain("scene: Game", Said);
         Assert.Contains("scene: Game", Do("wait 0.05"));
 
         Engine.Reset();
