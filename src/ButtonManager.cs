@@ -292,6 +292,7 @@ public class ButtonManager : MonoBehaviour
             yield return null;
             t += Time.deltaTime;
         }
+        ExitText.GetComponent<Text>().color = CreditsColor;
     }
 
     public IEnumerator NoExit()
@@ -320,6 +321,7 @@ public class ButtonManager : MonoBehaviour
             yield return null;
             t += Time.deltaTime;
         }
+        TitleText.GetComponent<Text>().color = TitleColor;
     }
 
     public void Play()
