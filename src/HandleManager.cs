@@ -53,11 +53,10 @@ public class HandleManager : MonoBehaviour
         // playable.
         if (!active || !GM.playable)
             return;
-        Vector3 SmallPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
         // Only the finger's x matters; lanes split at plus and minus half and one and a half
         // holderOffset, so 1.75 gives borders at 0.875 and 2.625.
-        Vector2 touchPos = new Vector2(SmallPos.x, gameObject.transform.position.y);
-        float Xpos = touchPos.x;
+        float Xpos = worldPos.x;
         if (Xpos >= -(holderOffset / 2) && Xpos < holderOffset / 2)
         {
             // The scale jumps and the dish turns only when the lane changes; moves within the same
@@ -138,11 +137,10 @@ public class HandleManager : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                Vector3 SmallPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-                Vector2 touchPos = new Vector2(SmallPos.x, SmallPos.y);
+                Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 // This counts only when the collider that OverlapPoint returns is this handle's
                 // own.
-                if (col == Physics2D.OverlapPoint(touchPos))
+                if (col == Physics2D.OverlapPoint(worldPos))
                 {
                     return true;
                 }
