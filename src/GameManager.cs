@@ -42,7 +42,7 @@ public class GameManager : MonoBehaviour
 	{
 		// Width of the visible area in world units, from aspect and orthographic half-height; on
 		// 9:16, camWidth = 0.5625 * 9.6 = 5.4.
-		aspect = (float)Screen.width / (float)Screen.height;
+		aspect = (float)Screen.width / Screen.height;
 		camWidth = aspect * orthosize;
 		// Side spawns start just beyond camWidth; 5.4 gives 5.8.
 		missileOffset = camWidth + (camWidth / 13.5f);
@@ -429,8 +429,8 @@ public class GameManager : MonoBehaviour
 		{
 			for(float t = 0f; t <= 1f; t+= Time.deltaTime)
 			{
-				Vector3 vect = new Vector3(Handle.transform.position.x, -7.9f, 0);
-				Atman.transform.position = Vector3.Lerp(vect, end, t);
+				Vector3 start = new Vector3(Handle.transform.position.x, -7.9f, 0);
+				Atman.transform.position = Vector3.Lerp(start, end, t);
 				yield return null;
 			}
 			yield return null;
