@@ -13,7 +13,6 @@ public class Distraction : MonoBehaviour {
     private bool isLooking;
     public bool isBobActive;
     public float speed = 1f;
-    private Vector2 gizmoPos;
 
     void Update() {
         t += Time.deltaTime;
