@@ -49,23 +49,21 @@ public class ButtonManager : MonoBehaviour
         // final line restores (1,1,1) regardless.
         float t = Time.deltaTime;
         Vector3 startScale = new Vector3(1,1,1);
-        Vector3 endscale = new Vector3(1.3f, 1.3f, 0);
+        Vector3 endScale = new Vector3(1.3f, 1.3f, 0);
         while (t <= 0.1f)
         {
-            obj.transform.localScale = Vector3.Lerp(startScale, endscale, t / 0.1f);
+            obj.transform.localScale = Vector3.Lerp(startScale, endScale, t / 0.1f);
             yield return null;
             t += Time.deltaTime;
         }
         t = Time.deltaTime;
-        Vector3 startScale2 = new Vector3(1.3f, 1.3f, 0);
-        Vector3 endScale = new Vector3(1, 1, 1);
         while (t <= 0.1f)
         {
-            obj.transform.localScale = Vector3.Lerp(startScale2, endScale, t / 0.1f);
+            obj.transform.localScale = Vector3.Lerp(endScale, startScale, t / 0.1f);
             yield return null;
             t += Time.deltaTime;
         }
-        obj.transform.localScale = new Vector3(1, 1, 1);
+        obj.transform.localScale = startScale;
 
     }
     public void EnableImage(GameObject go)
